@@ -112,11 +112,12 @@ public static class Host
 
 	static void Drag(float x1, float y1, float x2, float y2)
 	{
+		Vector3 end = Camera.main.WorldToScreenPoint(new Vector3(x2, y2, 0));
 		Touch(TouchPhase.Began, Camera.main.WorldToScreenPoint(new Vector3(x1, y1, 0)));
 		Frame();
-		Touch(TouchPhase.Moved, Camera.main.WorldToScreenPoint(new Vector3(x2, y2, 0)));
+		Touch(TouchPhase.Moved, end);
 		Frame();
-		Touch(TouchPhase.Ended, Camera.main.WorldToScreenPoint(new Vector3(x2, y2, 0)));
+		Touch(TouchPhase.Ended, end);
 		Frame();
 		Input.touchCount = 0;
 	}
