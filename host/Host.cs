@@ -37,6 +37,7 @@ public static class Host
 	public static void Start()
 	{
 		Application.platform = RuntimePlatform.Android;
+		// The prefab is made outside the scene: it is in none until MatchManager instantiates it.
 		List<GameObject> scene = GameObject.scene;
 		GameObject.scene = new List<GameObject>();
 		GameObject disc = Collide(Make("PlayerPref", null, 0, 0, 0), 2, 2);
