@@ -12,6 +12,9 @@ public class FPS : MonoBehaviour
 	
 	void Update()
 	{
+		// A frame of the pause (timeScale 0) and the first after it (deltaTime 0) have no rate to add.
+		if(Time.timeScale == 0 || Time.deltaTime == 0)
+			return;
 		timeleft -= Time.deltaTime;
 		// Each frame adds its instantaneous rate, scaled by timeScale, so the display shows the
 		// average rate over the interval rather than frame count divided by elapsed time.

@@ -183,6 +183,7 @@ public class JobTests
 		App.Start();
 		App.Match("Button2Plr");
 		Assert.Contains("FPS: 60.00\n", App.Show());
+		Assert.Contains("FPS: 60.00\n", App.Do("key Escape", "wait 1", "tap ButtonCancel", "show"));
 	}
 
 	[Fact]
