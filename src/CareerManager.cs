@@ -367,9 +367,7 @@ public class CareerManager : MonoBehaviour {
 	/// from nationData by id instead of the stored strings, so nationData must already exist.
 	/// </summary>
 	public void loadCareer() {
-		int tmp;
-		tmp = PlayerPrefs.GetInt("SavedGame");
-		if(tmp == 0) {
+		if(PlayerPrefs.GetInt("SavedGame") == 0) {
 			return;
 		}
 
@@ -1023,8 +1021,6 @@ public class CareerManager : MonoBehaviour {
 	/// is written.
 	/// </summary>
 	private void swap(int relID, int proID, int relNewDiv, int proNewDiv) {
-		int a;
-		string b;
 		int promotedTeamPosInRelDivision = 0;
 		int releagatedTeamPosInProDivision = 0;
 		
@@ -1042,12 +1038,9 @@ public class CareerManager : MonoBehaviour {
 			}
 		}
 
-		// relID's name is kept before the row is overwritten, for use in the other division.
-		a = relID;
-		b = nationData [relID].name;
 		div [proNewDiv, promotedTeamPosInRelDivision].id = proID;
 		div [proNewDiv, promotedTeamPosInRelDivision].name = nationData [proID].name;
-		div [relNewDiv, releagatedTeamPosInProDivision].id = a;
-		div [relNewDiv, releagatedTeamPosInProDivision].name = b;
+		div [relNewDiv, releagatedTeamPosInProDivision].id = relID;
+		div [relNewDiv, releagatedTeamPosInProDivision].name = nationData [relID].name;
 	}
 }
