@@ -302,7 +302,7 @@ public class MatchManager : MonoBehaviour {
 		// turn.
 		if(audioDelayer<0)
 		{
-			if(timeRemainingToMove<2 || timeRemainingToMove<1)
+			if(timeRemainingToMove<2)
 			{
 				if(Vars.sound)
 					audio.PlayOneShot(clip1);
