@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Keeps one ad object alive across scene loads; banner and interstitial requests are made once per
-/// app run.
+/// Keeps one ad object alive across scene loads; the banner is created, and a first interstitial
+/// requested, once per app run.
 /// </summary>
 public class AdsGameObject : MonoBehaviour
 {

@@ -749,7 +749,7 @@ public class MatchManager : MonoBehaviour {
 	
 	public void addGoal(string _whichGoal)
 	{
-		// Goals after full time or during the post-goal pause are ignored.
+		// In a timed match, goals after full time or during the post-goal pause are ignored.
 		if(Vars.timedGame && !timerEnabled)
 			return;
 		
@@ -861,8 +861,6 @@ public class MatchManager : MonoBehaviour {
 		{
 			if(playerTransform[1, i].position.x < ballTransform.position.x)
 			{
-				// Otherwise a player behind the ball drifts toward its own goal line at a random
-				// height.
 				playerScripts[1, i].startMovingAISlow(new Vector2(13.5f, Random.Range(-8, 8)));
 				return;
 			}
@@ -1177,7 +1175,7 @@ public class MatchManager : MonoBehaviour {
 		if(Vars.distance(pos.x, pos.y, p2x, p2y)<2.28f)
 		hit=true;
 		
-		// plrID is 1-based here, so 1 to 3 map to slots [1,0] to [1,2].
+		// disabledPlayer is 1-based, so 1 to 3 map to slots [1,0] to [1,2].
 		if(disabledPlayer!=1)
 		{
 			if(Vars.distance(pos.x, pos.y, p3x, p3y)<2.28f)
