@@ -1,6 +1,6 @@
-// The start: plays the engine's part for the game. It builds the scenes as ../shared/SCENES.md lists
-// them, runs frames at 60 a second of game time, turns the commands typed on its input into touches,
-// keys and the ball's events, and prints what the screen shows.
+// The start: plays the engine's part for the game. It builds the MainMenu and Match scenes with the
+// objects the scripts look for, runs frames at 60 a second of game time, turns the commands typed on
+// its input into touches, keys and the ball's events, and prints what the screen shows.
 using System;
 using System.Collections.Generic;
 using System.Globalization;

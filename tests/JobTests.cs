@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// One test for each job of the game, in the order of ../shared/JOBS.md.
+// One test for each thing the game offers a player.
 public class JobTests
 {
 	const string grey = " 0.5,0.5,0.5";
